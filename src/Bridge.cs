@@ -43,6 +43,7 @@ namespace WinRTBridge
         static private ObjectInstantiationImpl _objectInstantiation;
         static private TypeInformationImpl _typeInformation;
         static private UnityEngineObjectToolsImpl _unityEngineObjectTools;
+        static private UtilsImpl _utils;
         static private BridgeInterface.IDebugOutput _debugOutput;
         static private GCHandledObjectTable _GCHandledObjects;
         static private ArrayToolsImpl _arrayTools;

@@ -7,7 +7,7 @@ namespace WinRTBridge
 {
     [Windows.Foundation.Metadata.Guid(3328091172, 16175, 22080, 124, 175, 246, 216, 94, 148, 167, 213)]
     [Windows.Foundation.Metadata.Version(0x1000000)]
-    [Windows.Foundation.Metadata.ExclusiveTo(typeof(ObjectInstantiation))]
+    [Windows.Foundation.Metadata.ExclusiveTo(typeof(ObjectInstantiationImpl))]
     internal interface IObjectInstantiationStatic
     {
         /// <summary>

@@ -10,9 +10,9 @@ namespace WinRTBridge
 {
     [Windows.Foundation.Metadata.Guid(1567719401, 61689, 22755, 127, 19, 216, 99, 200, 230, 162, 43)]
     [Windows.Foundation.Metadata.Version(0x1000000)]
-    [Windows.Foundation.Metadata.ExclusiveTo(typeof(SerializationReader))]
+    [Windows.Foundation.Metadata.ExclusiveTo(typeof(SerializationReaderWrapper))]
     internal interface ISerializationReaderFactory
     {
-        SerializationReader CreateSerializationReader([In] SerializationReader_Read serializationReader_Read, [In] SerializationReader_ReadPPtr serializationReader_ReadPPtr, [In] SerializationReader_ReadStruct serializationReader_ReadGUIStyle, [In] SerializationReader_ReadStruct serializationReader_ReadRectOffset, [In] SerializationReader_ReadAnimationCurve serializationReader_ReadAnimationCurve);
+        SerializationReaderWrapper CreateSerializationReader([In] SerializationReader_Read serializationReader_Read, [In] SerializationReader_ReadPPtr serializationReader_ReadPPtr, [In] SerializationReader_ReadStruct serializationReader_ReadGUIStyle, [In] SerializationReader_ReadStruct serializationReader_ReadRectOffset, [In] SerializationReader_ReadAnimationCurve serializationReader_ReadAnimationCurve);
     }
 }

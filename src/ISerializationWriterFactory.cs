@@ -10,9 +10,9 @@ namespace WinRTBridge
 {
     [Windows.Foundation.Metadata.Guid(4145434, 62444, 21505, 78, 133, 132, 63, 164, 155, 42, 44)]
     [Windows.Foundation.Metadata.Version(0x1000000)]
-    [Windows.Foundation.Metadata.ExclusiveTo(typeof(SerializationWriter))]
+    [Windows.Foundation.Metadata.ExclusiveTo(typeof(SerializationWriterWrapper))]
     internal interface ISerializationWriterFactory
     {
-        SerializationWriter CreateSerializationWriter([In] SerializationWriter_Write serializationWriter_Write, [In] SerializationWriter_WritePPtr serializationWriter_WritePPtr, [In] SerializationWriter_WriteStruct serializationWriter_WriteGUIStyle, [In] SerializationWriter_WriteStruct serializationWriter_WriteRectOffset, [In] SerializationWriter_WriteAnimationCurve serializationWriter_WriteAnimationCurve);
+        SerializationWriterWrapper CreateSerializationWriter([In] SerializationWriter_Write serializationWriter_Write, [In] SerializationWriter_WritePPtr serializationWriter_WritePPtr, [In] SerializationWriter_WriteStruct serializationWriter_WriteGUIStyle, [In] SerializationWriter_WriteStruct serializationWriter_WriteRectOffset, [In] SerializationWriter_WriteAnimationCurve serializationWriter_WriteAnimationCurve);
     }
 }

@@ -10,7 +10,7 @@ namespace WinRTBridge
 {
     [Windows.Foundation.Metadata.Guid(3299680006, 45020, 23383, 102, 89, 49, 116, 226, 24, 237, 81)]
     [Windows.Foundation.Metadata.Version(0x1000000)]
-    [Windows.Foundation.Metadata.ExclusiveTo(typeof(TypeInformation))]
+    [Windows.Foundation.Metadata.ExclusiveTo(typeof(TypeInformationImpl))]
     internal interface ITypeInformationStatic
     {
         int GetBlittableStructSizeOf([In] int typeId);
