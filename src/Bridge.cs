@@ -45,7 +45,7 @@ namespace WinRTBridge
         static private UnityEngineObjectToolsImpl _unityEngineObjectTools;
         static private UtilsImpl _utils;
         static private BridgeInterface.IDebugOutput _debugOutput;
-        static private GCHandledObjectTable _GCHandledObjects;
+        static private GCHandledObjectTable _gcHandledObjects;
         static private ArrayToolsImpl _arrayTools;
         /// <summary>
         /// Starts at 0 and is changed only by IncrementEngineVersion; Interlocked.Increment wraps
@@ -146,10 +146,10 @@ namespace WinRTBridge
         {
             get
             {
-                return _GCHandledObjects;
+                return _gcHandledObjects;
             }
         }
-        public  BridgeInterface.IArrayTools ArrayTools
+        public BridgeInterface.IArrayTools ArrayTools
         {
             get
             {
@@ -283,7 +283,7 @@ namespace WinRTBridge
             _unityEngineObjectTools = new UnityEngineObjectToolsImpl();
             _utils = new UtilsImpl();
             _debugOutput = new DebugOutput();
-            _GCHandledObjects = new GCHandledObjectTable();
+            _gcHandledObjects = new GCHandledObjectTable();
             _arrayTools = new ArrayToolsImpl();
             _engineVersion = 0;
             _bridge = null;
