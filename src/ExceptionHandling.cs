@@ -2,7 +2,6 @@
  * Declares the extern WinRT class that registers an exception handler and a logger, raises
  * exceptions from a numeric type and a message, and fetches exception descriptions by handle id.
  */
-using System;
 using System.Runtime.InteropServices;
 using BridgeInterface;
 

@@ -1,8 +1,6 @@
 /*
  * Internal contract for storing a native pointer in an object and reading it back.
  */
-using BridgeInterface;
-
 namespace WinRTBridge
 {
     internal interface IIntPtrMarshaler
