@@ -1,5 +1,5 @@
 /*
- * Static WinRT interface, exclusive to ObjectInstantiation.
+ * Static WinRT interface, exclusive to ObjectInstantiationImpl.
  */
 using System.Runtime.InteropServices;
 

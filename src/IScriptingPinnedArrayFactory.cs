@@ -1,5 +1,5 @@
 /*
- * Factory interface, exclusive to ScriptingPinnedArray, whose single method builds that class
+ * Factory interface, exclusive to ScriptingPinnedArrayWrapper, whose single method builds that class
  * around a given target object.
  */
 using System.Runtime.InteropServices;

@@ -1,5 +1,5 @@
 /*
- * Factory interface, exclusive to SerializationReader, that takes the same five delegates in the
+ * Factory interface, exclusive to SerializationReaderWrapper, that takes the same five delegates in the
  * same order as Bridge.CreateSerializationReader; because GUIStyle and RectOffset share the
  * ReadStruct type, swapping them still compiles.
  */

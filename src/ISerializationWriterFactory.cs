@@ -1,5 +1,5 @@
 /*
- * Factory interface, exclusive to SerializationWriter, that takes the same five delegates in the
+ * Factory interface, exclusive to SerializationWriterWrapper, that takes the same five delegates in the
  * same order as Bridge.CreateSerializationWriter; because GUIStyle and RectOffset share the
  * WriteStruct type, swapping them still compiles.
  */

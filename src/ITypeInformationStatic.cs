@@ -1,5 +1,5 @@
 /*
- * Static WinRT interface of TypeInformation that converts between integer type ids, TypeName
+ * Static WinRT interface of TypeInformationImpl that converts between integer type ids, TypeName
  * values, objects and long object handles. It also reports blittable struct sizes and whether an
  * array's elements are blittable or enums.
  */
